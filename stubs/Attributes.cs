@@ -22,10 +22,7 @@ namespace Ace.Library.Build.CompilerServices.Attributes
     {
         public RegisterTypeAttribute(string typeName)
         {
-            TypeName = typeName;
         }
-
-        public string TypeName { get; }
     }
 
     public sealed class RegisterLibraryInitialiserAttribute : Attribute
@@ -39,19 +36,13 @@ namespace Ace.Library.Build.CompilerServices.Attributes.Manifest
     {
         public ManifestSectionBuilderAttribute(string sectionName)
         {
-            SectionName = sectionName;
         }
-
-        public string SectionName { get; }
     }
 
     public sealed class ManifestSectionCallbackAttribute : Attribute
     {
         public ManifestSectionCallbackAttribute(string sectionName)
         {
-            SectionName = sectionName;
         }
-
-        public string SectionName { get; }
     }
 }

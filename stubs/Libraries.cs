@@ -85,20 +85,13 @@ namespace Ace.Manifests
 {
     public interface ILibraryManifestProperties
     {
-        string Name { get; }
-        string Version { get; }
     }
 
     public class LibraryManifestLibraryProperties : ILibraryManifestProperties
     {
         public LibraryManifestLibraryProperties(string name, string version)
         {
-            Name = name;
-            Version = version;
         }
-
-        public string Name { get; }
-        public string Version { get; }
     }
 }
 
