@@ -128,9 +128,12 @@ namespace Ace.Analytics.Tests
         [Fact]
         public void ErrorsAreDroppedUntilThrowOnErrorIsSetAtRunTime()
         {
-            RegisterCollectors(new DataCollectorConfiguration("open", typeof(RecordingCollector)));
+            RegisterCollectors(new DataCollectorConfiguration("open", typeof(RecordingCollector)),
+                new DataCollectorConfiguration("close", typeof(NullResultCollector)));
+            _host.Container.RegisterSingleton(typeof(NullResultCollector), new NullResultCollector());
             var failures = new Dictionary<string, Action>
             {
+                { string.Format(ResourceStrings.MissingCollectionErrorFormat(), "close"), () => Reporter.Report("widget", "close") },
                 { ResourceStrings.MissingInteractionNameError(), () => Reporter.Report("widget", "") },
                 { ResourceStrings.MissingCollectorNotificationError(), () => RegisterCollectors(new DataCollectorConfiguration("", typeof(RecordingCollector))) },
                 { ResourceStrings.NullCollectorTypeError(), () => RegisterCollectors(new DataCollectorConfiguration("open", null)) },
@@ -143,6 +146,7 @@ namespace Ace.Analytics.Tests
             }
 
             Assert.Empty(_collector.Seen);
+            Assert.Empty(_results);
             ThrowOnError();
             foreach (var failure in failures)
             {
@@ -213,6 +217,18 @@ namespace Ace.Analytics.Tests
 
         private class OtherCollector : RecordingCollector
         {
+        }
+
+        private class NullResultCollector : IDataCollector
+        {
+            public void Process(IDataCollectorContext context)
+            {
+                context.CompletionDelegate(context.Notification.Name, null);
+            }
+
+            public void Dispose()
+            {
+            }
         }
 
         private class UnregisteredCollector : RecordingCollector

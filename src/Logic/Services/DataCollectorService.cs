@@ -105,6 +105,7 @@ namespace Ace.Analytics.Logic.Services
             {
                 _errorUtils.ThrowException(string.Format(ResourceStrings.MissingCollectionErrorFormat(),
                                                                                                                     notificationName));
+                return;
             }
 
             _notifier.SendNotification(ResourceStrings.CollectionResultNotification(),
