@@ -174,6 +174,8 @@ namespace Ace.Analytics.Tests
             _host.Container.AddSingleton<NotACollector>();
             RegisterCollectors(new DataCollectorConfiguration("open", typeof(UnregisteredCollector)),
                 new DataCollectorConfiguration("scroll", typeof(NotACollector)));
+            Reporter.Report("widget", "open");
+            Reporter.Report("widget", "scroll");
             ThrowOnError();
 
             Assert.Equal(string.Format(ResourceStrings.CollectorNotResolvedFormat(), nameof(UnregisteredCollector), "open"),

@@ -42,7 +42,11 @@ namespace Ace.Analytics.Logic.Factory
             // type was registered in the container.
             foreach (var collector in collectorTypes)
             {
-                collectors.Add(GetSingleCollectorInstance(collector, notificationName));
+                var dataCollector = GetSingleCollectorInstance(collector, notificationName);
+                if (dataCollector != null)
+                {
+                    collectors.Add(dataCollector);
+                }
             }
 
             return collectors;
