@@ -114,8 +114,7 @@ namespace Ace.Analytics.Bootstrap
         [ManifestSectionBuilder("ActionServices")]
         internal static object CreateActionServices()
         {
-            var actionServices = new List<ActionConfiguration>();
-            return actionServices;
+            return new List<ActionConfiguration>();
         }
     }
 

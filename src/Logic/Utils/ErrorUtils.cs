@@ -39,9 +39,7 @@ namespace Ace.Analytics.Logic.Utils
                 return;
             }
 
-            string errorMessage = message;
-
-            throw new Exception(errorMessage);
+            throw new Exception(message);
         }
 
         /// <summary>
