@@ -11,10 +11,10 @@ namespace Ace.Analytics
     {
         public static IApplicationBuilder AddAceAnalytics(this IApplicationBuilder appBuilder)
         {
-            return appBuilder.ConfigureRequiredResources((_, builder) =>
+            return appBuilder.ConfigureRequiredResources((context, builder) =>
             {
-                var resource = CommonPlatformPackageDefinitions.GetAceAnalyticsPackage(_.PlatformType);
-                var resourcesProxy = _.Services.GetRequiredServiceAsT<IResourcesProxy>();
+                var resource = CommonPlatformPackageDefinitions.GetAceAnalyticsPackage(context.PlatformType);
+                var resourcesProxy = context.Services.GetRequiredServiceAsT<IResourcesProxy>();
                 // The package resource is added only if the resource proxy does not already know
                 // its id, so it is not registered twice.
                 if (resourcesProxy.GetByIdOrDefault(resource.PackageResource.Id) == null)
