@@ -40,9 +40,9 @@ namespace Ace.Analytics.Logic.Factory
             var collectors = new List<IDataCollector>();
             // Instances are resolved again on every call, so their lifetime depends on how each
             // type was registered in the container.
-            foreach (var collector in collectorTypes)
+            foreach (var collectorType in collectorTypes)
             {
-                var dataCollector = GetSingleCollectorInstance(collector, notificationName);
+                var dataCollector = GetSingleCollectorInstance(collectorType, notificationName);
                 if (dataCollector != null)
                 {
                     collectors.Add(dataCollector);
