@@ -18,7 +18,6 @@ using Ace.Manifests;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
-using Object = System.Object;
 
 namespace Ace.Analytics.Bootstrap
 {
@@ -155,8 +154,8 @@ namespace Ace
         /// Each call rebuilds the three section entries and returns the same dictionary instance,
         /// not a copy.
         /// </summary>
-        [System.ScriptNameAttribute(PreserveCase = true)]
-        public Dictionary<string, Object> Build()
+        [ScriptName(PreserveCase = true)]
+        public Dictionary<string, object> Build()
         {
             _data[ResourceStrings.InitialiserSectionKey()] = InitialiserManifestSection.CreateInitialiserSection();
             _data[ResourceStrings.ActionServicesKey()] = ActionServicesManifestSection.CreateActionServices();
